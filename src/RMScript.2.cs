@@ -122,6 +122,7 @@ public partial class RMScript : RandomMap
 		string prefix = "UtilsCA_CAMPA_";
 		string flags = "true";
 		string spawnLocation = null;
+		int loopTriggerID = -1;
 		int moveTriggerID = -1;
 		int spawnTriggerID = -1;
 		int spawnArmyID = -1;
@@ -160,14 +161,13 @@ public partial class RMScript : RandomMap
 		{
 			if (bForceArmy)
 			{
-				// The loop trigger repeats the move order every 19 s, and nothing in this method
-				// fires it; only the one-shot move trigger is fired after each deploy.
-				CreateTrigger(prefix + m_CurrentCampIndex + "_TRIGGER_LOOP", false, false, true);
+				// The loop trigger repeats the move order every 19 s; the move effect below starts it.
+				loopTriggerID = CreateTrigger(prefix + m_CurrentCampIndex + "_TRIGGER_LOOP", false, false, true);
 				TriggerCondition_Timer(19f);
 				TriggerEffect_ArmyMove(playerID, deployArmyID, strTargetLoc, "true");
 			}
 			moveTriggerID = CreateTrigger(prefix + m_CurrentCampIndex + "_TRIGGER_MOVE", false, false);
-			TriggerEffect_ArmyMove(playerID, deployArmyID, strTargetLoc, "true");
+			TriggerEffect_ArmyMove(playerID, deployArmyID, strTargetLoc, "true", loopTriggerID);
 		}
 		// The spawn trigger loops and deploys one unit per firing; it fires only while the factory
 		// army is within 10 m of its own placed position, the player is under 180 population and
@@ -180,9 +180,9 @@ public partial class RMScript : RandomMap
 		}
 		if (MaintainCount > 0)
 		{
-			// Uses "<=", so this camp can reach MaintainCount + 1 units of strDeployUnit; the
-			// location-based camp uses "<" instead.
-			TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<=", MaintainCount);
+			// Uses "<", so at most MaintainCount units of strDeployUnit exist from this camp's
+			// spawns.
+			TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<", MaintainCount);
 		}
 		if (!string.IsNullOrEmpty(strReqQuestVar))
 		{

@@ -177,7 +177,6 @@ public partial class RMScript : RandomMap
                 continue;
 
             Area area = new Area("Player" + areaIndex);
-            areaIndex++;
             area.SetAsPlayersArea(player);
             area.SetSize(size, size);
             area.AddToClass(playerAreaClass);
@@ -192,7 +191,8 @@ public partial class RMScript : RandomMap
             area.SetWarnFailure(false);
             area.SetQuest(true);
             area.Build();
-            base.SetQuestTargetPlaceAtCenter("Player" + player, true);
+            base.SetQuestTargetPlaceAtCenter("Player" + areaIndex, true);
+            areaIndex++;
         }
     }
 
