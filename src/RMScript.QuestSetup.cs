@@ -351,9 +351,9 @@ public partial class RMScript : RandomMap
 	{
 		// RandInt(1, 7) > 4 gives siege on 5, 6 or 7, so about 3 in 7 maps are siege, if the
 		// bounds are inclusive.
-		m_IsSiege = ((RandomMap.RandInt(1, 7) > 4) ? true : false);
-		m_IsGreekMap = ((RandomMap.RandInt(1, 2) > 1) ? true : false);
-		m_IsGreekEnemy = ((RandomMap.RandInt(1, 2) > 1) ? true : false);
+		m_IsSiege = RandomMap.RandInt(1, 7) > 4;
+		m_IsGreekMap = RandomMap.RandInt(1, 2) > 1;
+		m_IsGreekEnemy = RandomMap.RandInt(1, 2) > 1;
 		if (m_IsGreekMap)
 		{
 			if (RandomMap.RandInt(1, 2) == 1)
@@ -577,32 +577,32 @@ public partial class RMScript : RandomMap
 		case 1:
 			greekInfantryUnit = "Gr_Inf_Spearman";
 			egyptianInfantryUnit = "Eg_Inf_Spearman";
-			infantryCount = ((!bMoreInfantry) ? 8 : 12);
+			infantryCount = bMoreInfantry ? 12 : 8;
 			break;
 		case 2:
 			greekInfantryUnit = "Gr_Inf_Hypaspist";
 			egyptianInfantryUnit = "Eg_Inf_Axeman";
-			infantryCount = ((!bMoreInfantry) ? 6 : 9);
+			infantryCount = bMoreInfantry ? 9 : 6;
 			break;
 		case 3:
 			greekInfantryUnit = "Gr_Inf_Hoplite";
 			egyptianInfantryUnit = "Eg_Arc_Slinger";
-			infantryCount = ((!bMoreInfantry) ? 4 : 6);
+			infantryCount = bMoreInfantry ? 6 : 4;
 			break;
 		case 4:
 			greekInfantryUnit = "Gr_Arc_Toxotai";
 			egyptianInfantryUnit = "Eg_Inf_Axeman";
-			infantryCount = ((!bMoreInfantry) ? 6 : 9);
+			infantryCount = bMoreInfantry ? 9 : 6;
 			break;
 		case 5:
 			greekInfantryUnit = "Gr_Arc_Peltast";
 			egyptianInfantryUnit = "Eg_Cav_CamelRider";
-			infantryCount = ((!bMoreInfantry) ? 4 : 6);
+			infantryCount = bMoreInfantry ? 6 : 4;
 			break;
 		case 6:
 			greekInfantryUnit = "Gr_Cav_Sarissophoroi";
 			egyptianInfantryUnit = "Eg_Arc_ChariotArcher";
-			infantryCount = ((!bMoreInfantry) ? 4 : 6);
+			infantryCount = bMoreInfantry ? 6 : 4;
 			break;
 		}
 		// Both infantry groups get the same count, so the player starts with twice infantryCount

@@ -4,7 +4,7 @@ public partial class RMScript : RandomMap
 {
     private bool isMapSkirmish;
     private bool isTerrainPickerInitalized;
-    private RMScript.TerrainData selectedData;
+    private TerrainData selectedData;
     private string region;
     private string questMapSize;
     private int m_NextNuggetIndex;
@@ -16,8 +16,8 @@ public partial class RMScript : RandomMap
     private static string[] m_CivNameArray;
     private static Dictionary<string, int> m_COMMON_UNITS;
     private static Dictionary<string, int>[] m_CUSTOM_UNITS;
-    private static List<RMScript.FactoryTechInfo>[] m_MILITARY_FACTORIES;
-    private static List<RMScript.UnitTechInfo>[] m_MILITARY_UNITS;
+    private static List<FactoryTechInfo>[] m_MILITARY_FACTORIES;
+    private static List<UnitTechInfo>[] m_MILITARY_UNITS;
     private static string[,] m_SKIRMISH_GUARD_UNITS;
     private static string[] m_SKIRMISH_HIGH_RESOURCES_UNIT;
     private static string[] m_CONVERTING_PRIEST_UNITS;
@@ -26,9 +26,9 @@ public partial class RMScript : RandomMap
     private static string[] m_CUSTOM_SIEGE_UNIT;
     private static List<Dictionary<string, int>> m_NODE_CAPTURE_UNITS;
     private static string[] m_WALL_UNITS;
-    private static List<RMScript.MiscTechInfo>[] m_MISC_TECH;
+    private static List<MiscTechInfo>[] m_MISC_TECH;
     private static Dictionary<string, List<int>> dAdvisorList;
-    private static List<RMScript.MilestoneTechInfo>[] m_MILESTONE_TECH;
+    private static List<MilestoneTechInfo>[] m_MILESTONE_TECH;
     private bool _gtInitComplete;
     private bool _gtPreInitComplete;
     private bool m_MaxTroopCountSet;
@@ -43,17 +43,17 @@ public partial class RMScript : RandomMap
     /// area is unknown, whose team is negative or whose data is empty are skipped and left out of
     /// the result.
     /// </summary>
-    private RMScript.ExternalObjectSet PlaceExternalObjects(Class questTargetClass, float clusterDistance)
+    private ExternalObjectSet PlaceExternalObjects(Class questTargetClass, float clusterDistance)
     {
-        RMScript.ExternalObjectSet result = default(RMScript.ExternalObjectSet);
+        ExternalObjectSet result = default(ExternalObjectSet);
         result.ObjectList = new Dictionary<string, ObjectDef>();
         result.GroupingList = new Dictionary<string, Grouping>();
 
-        for (int i = 0; i < base.cNumberExternalObjects; i++)
+        for (int i = 0; i < cNumberExternalObjects; i++)
         {
             string areaName = RandomMap.ExternObjGetArea(i);
             Area area = RandomMap.FindArea(areaName);
-            if ((object)area == null)
+            if (area == null)
                 continue;
 
             int team = RandomMap.ExternObjGetTeam(i);
@@ -98,7 +98,7 @@ public partial class RMScript : RandomMap
                     // Nothing is placed if AddItem returns false.
                     if (objectDef.AddItem(data, 1, clusterDistance))
                     {
-                        if ((object)questTargetClass != null)
+                        if (questTargetClass != null)
                         {
                             objectDef.AddToClass(questTargetClass);
                         }
@@ -130,7 +130,7 @@ public partial class RMScript : RandomMap
                 int count = RandomMap.ExternObjGetCount(i);
                 if (count > 0)
                 {
-                    if ((object)questTargetClass != null)
+                    if (questTargetClass != null)
                     {
                         grouping.AddToClass(questTargetClass);
                     }
@@ -169,7 +169,7 @@ public partial class RMScript : RandomMap
         // qualify, they get Player1 and Player2.
         int areaIndex = 1;
         float size = RandomMap.AreaTilesToFraction(tiles);
-        for (int player = 1; player < base.cNumberPlayers; player++)
+        for (int player = 1; player < cNumberPlayers; player++)
         {
             if (ignoreAI && !RandomMap.IsPlayerHuman(player))
                 continue;
@@ -191,7 +191,7 @@ public partial class RMScript : RandomMap
             area.SetWarnFailure(false);
             area.SetQuest(true);
             area.Build();
-            base.SetQuestTargetPlaceAtCenter("Player" + areaIndex, true);
+            SetQuestTargetPlaceAtCenter("Player" + areaIndex, true);
             areaIndex++;
         }
     }
