@@ -120,7 +120,6 @@ public partial class RMScript : RandomMap
 		float xMeters = 0f;
 		float zMeters = 0f;
 		string prefix = "UtilsCA_CAMPA_";
-		string flags = "true";
 		string spawnLocation = null;
 		int loopTriggerID = -1;
 		int moveTriggerID = -1;
@@ -138,13 +137,11 @@ public partial class RMScript : RandomMap
 		objectDef.AddToClass(cSpawnerClass);
 		if (nEdgeDist > 0f)
 		{
-			EdgeDistanceConstraint constraint = new EdgeDistanceConstraint(prefix + m_CurrentCampIndex + "_EDGE", spawnArea, nEdgeDist);
-			objectDef.AddConstraint(constraint);
+			objectDef.AddConstraint(new EdgeDistanceConstraint(prefix + m_CurrentCampIndex + "_EDGE", spawnArea, nEdgeDist));
 		}
 		if (nClassDist > 0f)
 		{
-			ClassDistanceConstraint constraint2 = new ClassDistanceConstraint(prefix + m_CurrentCampIndex + "_CLASS", cSpawnerClass, nClassDist);
-			objectDef.AddConstraint(constraint2);
+			objectDef.AddConstraint(new ClassDistanceConstraint(prefix + m_CurrentCampIndex + "_CLASS", cSpawnerClass, nClassDist));
 		}
 		objectDef.PlaceInArea(playerID, spawnArea, 1);
 		// The spawn point is taken from where the factory actually landed after the constraints
@@ -170,8 +167,8 @@ public partial class RMScript : RandomMap
 			TriggerEffect_ArmyMove(playerID, deployArmyID, strTargetLoc, "true", loopTriggerID);
 		}
 		// The spawn trigger loops and deploys one unit per firing; it fires only while the factory
-		// army is within 10 m of its own placed position, the player is under 180 population and
-		// the quest var ATTACK_COMPLETE is still 0.
+		// army is within 10 m of its own placed position, the player's population is under
+		// m_MaxPopAllowed and the quest var ATTACK_COMPLETE is still 0.
 		spawnTriggerID = CreateTrigger(prefix + m_CurrentCampIndex + "_TRIGGER_SPAWN", true, false, true);
 		TriggerCondition_Timer(nSpawnInterval);
 		if (spawnArmyID > -1)
@@ -188,10 +185,9 @@ public partial class RMScript : RandomMap
 		{
 			TriggerCondition_QuestVarCheck(strReqQuestVar, "==", 0);
 		}
-		// This uses the literal 180, so changing m_MaxPopAllowed does not affect the spawn cap.
-		TriggerCondition_PlayerPopulation(playerID, "<", 180);
+		TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
 		TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
-		TriggerEffect_ArmyDeploy(playerID, deployArmyID, strDeployUnit, spawnLocation, 1, flags);
+		TriggerEffect_ArmyDeploy(playerID, deployArmyID, strDeployUnit, spawnLocation, 1, "true");
 		// Each deploy fires the move trigger, so a newly spawned unit heads at once for
 		// strTargetLoc.
 		if (moveTriggerID > -1)
@@ -222,7 +218,6 @@ public partial class RMScript : RandomMap
 		float xMeters = 0f;
 		float zMeters = 0f;
 		string prefix = "UtilsCA_CAMPL_";
-		string flags = "true";
 		string spawnLocation = null;
 		int loopTriggerID = -1;
 		int moveTriggerID = -1;
@@ -299,9 +294,9 @@ public partial class RMScript : RandomMap
 		{
 			TriggerCondition_QuestVarCheck(strReqQuestVar, "==", 0);
 		}
-		TriggerCondition_PlayerPopulation(playerID, "<", 180);
+		TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
 		TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
-		TriggerEffect_ArmyDeploy(playerID, deployArmyID, strDeployUnit, spawnLocation, 1, flags);
+		TriggerEffect_ArmyDeploy(playerID, deployArmyID, strDeployUnit, spawnLocation, 1, "true");
 		if (moveTriggerID > -1)
 		{
 			TriggerEffect_FireEvent(moveTriggerID);
@@ -626,13 +621,11 @@ public partial class RMScript : RandomMap
 		Area area = RandomMap.FindArea(strAreaName);
 		if (area != null)
 		{
-			string unitType = Data.UnitType;
-			int unitCount = Data.UnitCount;
-			if (unitCount > 0)
+			if (Data.UnitCount > 0)
 			{
 				ObjectDef objectDef = new ObjectDef(GroupName);
-				objectDef.AddItem(unitType, 1, nRadius);
-				objectDef.PlaceInArea(nPlayerID, area, unitCount);
+				objectDef.AddItem(Data.UnitType, 1, nRadius);
+				objectDef.PlaceInArea(nPlayerID, area, Data.UnitCount);
 			}
 		}
 	}
